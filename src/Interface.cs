@@ -657,31 +657,31 @@ public class Interface : MonoBehaviour {
 		GetComponent<AudioSource>().PlayOneShot(Beep);
 		TipoPeloCorto =4;
 		AjustaMelena();
-		PlayerPrefs.SetInt("Pelocorto",TipoPeloCorto);
+		PlayerPrefs.SetInt("TipoPeloCorto",TipoPeloCorto);
 	}
 	public void BtnPeloCasco() {
 		GetComponent<AudioSource>().PlayOneShot(Beep);
 		TipoPeloCorto =3;
 		AjustaMelena();
-		PlayerPrefs.SetInt("Pelocorto",TipoPeloCorto);
+		PlayerPrefs.SetInt("TipoPeloCorto",TipoPeloCorto);
 	}
 	public void BtnPeloCorto() {
 		GetComponent<AudioSource>().PlayOneShot(Beep);
 		TipoPeloCorto =0;
 		AjustaMelena();
-		PlayerPrefs.SetInt("Pelocorto",TipoPeloCorto);
+		PlayerPrefs.SetInt("TipoPeloCorto",TipoPeloCorto);
 	}
 	public void BtnPeloMedio() {
 		GetComponent<AudioSource>().PlayOneShot(Beep);
 		TipoPeloCorto =2;
 		AjustaMelena();
-		PlayerPrefs.SetInt("Pelocorto",TipoPeloCorto);
+		PlayerPrefs.SetInt("TipoPeloCorto",TipoPeloCorto);
 	}
 	public void BtnPeloLargo() {
 		GetComponent<AudioSource>().PlayOneShot(Beep);
 		TipoPeloCorto =1;
 		AjustaMelena();
-		PlayerPrefs.SetInt("Pelocorto",TipoPeloCorto);
+		PlayerPrefs.SetInt("TipoPeloCorto",TipoPeloCorto);
 	}
 
 	public void PulsaBotonPoses() {
