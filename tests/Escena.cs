@@ -22,7 +22,11 @@ public abstract class Escena
 	// The script on a new object, every empty public field given a new object as the scene would.
 	protected static T Crea<T>(string nombre) where T : Component, new()
 	{
-		T c = new GameObject(nombre).AddComponent<T>();
+		return Rellena(new GameObject(nombre).AddComponent<T>());
+	}
+
+	protected static T Rellena<T>(T c) where T : Component
+	{
 		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
 			if (f.GetValue(c) == null) f.SetValue(c, Nuevo(f.FieldType, f.Name));
 		return c;
