@@ -46,6 +46,7 @@ public abstract class Escena
 		if (typeof(Component).IsAssignableFrom(t))
 			return typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(new GameObject(nombre), null);
 		if (t == typeof(AudioClip)) return new AudioClip(nombre);
+		if (t == typeof(Texture2D)) return new Texture2D(1, 1) { name = nombre };
 		if (t == typeof(Texture) || t == typeof(Material) || t == typeof(Mesh) || t == typeof(GUISkin))
 		{
 			var o = (UnityEngine.Object)Activator.CreateInstance(t);

@@ -1,0 +1,92 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class ChatTest : Escena
+{
+	readonly GameServer servidor = Servidores.Limpio();
+	readonly entrachat entrada;
+	readonly cuerpochat chat;
+
+	public ChatTest()
+	{
+		Objeto("publicidadadmob", typeof(Menu));
+		entrada = Crea<entrachat>("Canvas");
+		chat = Crea<cuerpochat>("Chat");
+		chat.gameObject.AddComponent<AudioSource>();
+		chat.gameObject.SetActive(false);
+		entrada.Chat = chat.gameObject;
+	}
+
+	// Another player, from another device, through the same server.
+	static void Escribe(string nombre, string texto, string destino = "")
+	{
+		Assert.Contains(texto, new WWW("http://chat-server.example/apis/apichat.php?accion=insertamsg&nombre=" + nombre
+			+ "&mensaje=" + texto + "&idtel=device-" + nombre + "&fecha=1700000000&destino=" + destino).text);
+	}
+
+	void Entra()
+	{
+		entrada.nick.text = "Ana";
+		entrada.BtnEntraChat();
+		EngineHost.Run(3.5f);
+	}
+
+	[Fact]
+	public void Chat_RegistraAlCliente_CargaMensajes_EnviaYRecibe_YEscapeDesconecta()
+	{
+		PlayerPrefs.SetString("nombre", "Ana");
+		EngineHost.Frame();
+		Assert.Equal("Ana", entrada.nick.text);
+		Escribe("Bea", "hola");
+		Entra();
+		Assert.Equal("Ana", PlayerPrefs.GetString("nombre"));
+		Assert.Equal("Ana", servidor.clients.Single()["nombre"]);
+		Assert.Equal("1", servidor.clients.Single()["online"]);
+		Assert.False(chat.PanelCarga.activeSelf);
+		Assert.Contains("hola", EngineHost.labels);
+		Assert.Contains(EngineHost.labels, l => l.EndsWith(" Bea"));
+		Assert.Equal(new[] { "Ana" }, EngineHost.buttons.Where(b => b == "Ana"));
+
+		EngineHost.Type("que tal :)");
+		EngineHost.PressButton("IconoManda");
+		EngineHost.Run(0.2f);
+		Assert.Equal("que tal :)", servidor.messages.Last()["msg"]);
+		Assert.Contains("que tal :)", EngineHost.labels);
+
+		Escribe("Bea", "otra");
+		chat.GetComponent<AudioSource>().played.Clear();
+		EngineHost.Run(8f);
+		Assert.Contains("otra", EngineHost.labels);
+		Assert.Contains(chat.BeepRx, chat.GetComponent<AudioSource>().played);
+
+		EngineHost.Press(KeyCode.Escape);
+		EngineHost.Run(1.1f);
+		Assert.Equal("0", servidor.clients.Single()["online"]);
+		EngineHost.Run(1f);
+		Assert.Equal("intro", EngineHost.level);
+	}
+
+	[Fact]
+	public void UnaPeticionPrivada_AbreElPanel_AceptarLaSigueYRechazarVuelveAlPublico()
+	{
+		Entra();
+		Escribe("Bea", "privado", SystemInfo.deviceUniqueIdentifier);
+		EngineHost.Run(8f);
+		Assert.True(chat.PanelPrivado.activeSelf);
+		Assert.Equal("Bea", chat.NickPrivado.text);
+		Assert.DoesNotContain("privado", EngineHost.labels);
+
+		chat.AceptaPrivado();
+		Escribe("Ana", "solo para Bea", "Bea");
+		Escribe("Carla", "en publico");
+		EngineHost.Run(8f);
+		Assert.False(chat.PanelPrivado.activeSelf);
+		Assert.Contains("solo para Bea", EngineHost.labels);
+		Assert.DoesNotContain("en publico", EngineHost.labels);
+
+		chat.NoAceptaPrivado();
+		EngineHost.Frame();
+		Assert.DoesNotContain("solo para Bea", EngineHost.labels);
+	}
+}
