@@ -15,9 +15,7 @@ public class CriaturaTest : Escena
 	{
 		Objeto("Main Camera", typeof(Camera)).transform.position = new Vector3(0, 0, -30);
 		Objeto("Particulas", typeof(ParticleSystem));
-		foreach (string b in new[] { "BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo" })
-			Crea<controlboton>(b).gameObject.AddComponent<Button>().gameObject.AddComponent<Text>()
-				.gameObject.AddComponent<AudioSource>().gameObject.AddComponent<botonvibra>();
+		Botones("BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo");
 		PlayerPrefs.SetString("ColorPiel", "RGBA(0.200, 0.400, 0.600, 1.000)");
 		PlayerPrefs.SetInt("Aspecto", 110);
 		PlayerPrefs.SetInt("Forma", 2);
@@ -37,8 +35,6 @@ public class CriaturaTest : Escena
 		EngineHost.Frame();
 		EngineHost.Frame();
 	}
-
-	static string Boton(string nombre) { return GameObject.Find(nombre).GetComponent<Text>().text; }
 
 	[Fact]
 	public void Criatura_AspectoDelAdn_Estados_Caricias_Banio_Medicina_Magia_YGrabaEnLaNube()

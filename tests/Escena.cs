@@ -56,6 +56,16 @@ public abstract class Escena
 		return null;
 	}
 
+	// Stat buttons as the pet scenes have them, and the text each shows.
+	protected static void Botones(params string[] nombres)
+	{
+		foreach (string b in nombres)
+			Crea<controlboton>(b).gameObject.AddComponent<UnityEngine.UI.Button>().gameObject.AddComponent<UnityEngine.UI.Text>()
+				.gameObject.AddComponent<AudioSource>().gameObject.AddComponent<botonvibra>();
+	}
+
+	protected static string Boton(string nombre) { return GameObject.Find(nombre).GetComponent<UnityEngine.UI.Text>().text; }
+
 	// A new object with these components.
 	protected static GameObject Objeto(string nombre, params Type[] componentes)
 	{

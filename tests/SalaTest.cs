@@ -24,9 +24,7 @@ public class SalaTest : Escena
 		unitychan.GetComponent<IdleChanger>().Poses = new[] { "POSE0", "POSE1" };
 		unitychan.GetComponent<IdleChanger>().Animaciones = new[] { "ANIM0", "ANIM1" };
 		unitychan.GetComponent<FaceUpdate>().Caras = new[] { "default", "smile" };
-		foreach (string b in new[] { "BtnEstado", "BtnComida", "BtnSuenyo" })
-			Crea<controlboton>(b).gameObject.AddComponent<Button>().gameObject.AddComponent<Text>()
-				.gameObject.AddComponent<AudioSource>().gameObject.AddComponent<botonvibra>();
+		Botones("BtnEstado", "BtnComida", "BtnSuenyo");
 	}
 
 	Interface Abre()
@@ -40,8 +38,6 @@ public class SalaTest : Escena
 		EngineHost.Frame();
 		return sala;
 	}
-
-	static string Boton(string nombre) { return GameObject.Find(nombre).GetComponent<Text>().text; }
 
 	[Fact]
 	public void Sala_MuestraEstados_AcariciarSubeElAnimo_YSalirAndandoCargaLaCocina()

@@ -93,12 +93,11 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public readonly int width, height;
 		// What the last ReadPixels copied from the screen, and how often the pixels were applied.
 		public Rect lastRead;
 		public int applied;
 
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 		public void ReadPixels(Rect source, int destX, int destY) { lastRead = source; }
 		public void Apply() { applied++; }
 	}

@@ -16,7 +16,7 @@ namespace UnityEngine
 		public static float timeSinceLevelLoad { get; internal set; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -39,7 +39,7 @@ namespace UnityEngine
 		public static float dpi { get; set; } = 96;
 	}
 
-	public enum SystemLanguage { English = 10, Spanish = 34, Unknown = 42 }
+	public enum SystemLanguage { English = 10, Spanish = 34 }
 
 	public static class SystemInfo
 	{
