@@ -76,8 +76,8 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 				if (c is MonoBehaviour mb)
 				{
-					if (nowActive && !mb.awoken) { mb.awoken = true; mb.Call("Awake", null); }
-					if (mb.enabled) mb.Call(nowActive ? "OnEnable" : "OnDisable", null);
+					if (nowActive) mb.Activate();
+					else if (mb.enabled) mb.Call("OnDisable", null);
 				}
 			foreach (Transform child in transform.children.ToArray())
 				if (child.gameObject.active) child.gameObject.Propagate(nowActive);
@@ -93,7 +93,7 @@ namespace UnityEngine
 		{
 			T c = new T();
 			Attach(c);
-			if (activeInHierarchy) Propagate(true);
+			if (activeInHierarchy && c is MonoBehaviour mb) mb.Activate();
 			return c;
 		}
 
@@ -218,6 +218,13 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		public static void print(object message) { Debug.Log(message); }
+
+		// Awake the first time, then OnEnable if enabled.
+		internal void Activate()
+		{
+			if (!awoken) { awoken = true; Call("Awake", null); }
+			if (enabled) Call("OnEnable", null);
+		}
 
 		// Runs the routine up to its first yield now, the rest in later frames.
 		public Coroutine StartCoroutine(IEnumerator routine)
