@@ -18,11 +18,11 @@ public class ChatTest : Escena
 		entrada.Chat = chat.gameObject;
 	}
 
-	// Another player, from another device, through the same server.
+	// Another player, from another device, through the same server, escaping as the game does.
 	static void Escribe(string nombre, string texto, string destino = "")
 	{
-		Assert.Contains(texto, new WWW("http://chat-server.example/apis/apichat.php?accion=insertamsg&nombre=" + nombre
-			+ "&mensaje=" + texto + "&idtel=device-" + nombre + "&fecha=1700000000&destino=" + destino).text);
+		Assert.Equal(WWW.EscapeURL(texto), new JSONObject(new WWW("http://chat-server.example/apis/apichat.php?accion=insertamsg&nombre=" + nombre
+			+ "&mensaje=" + WWW.EscapeURL(texto) + "&idtel=device-" + nombre + "&fecha=1700000000&destino=" + destino).text)[0]["msg"].str);
 	}
 
 	void Entra()
@@ -48,11 +48,11 @@ public class ChatTest : Escena
 		Assert.Contains(EngineHost.labels, l => l.EndsWith(" Bea"));
 		Assert.Equal(new[] { "Ana" }, EngineHost.buttons.Where(b => b == "Ana"));
 
-		EngineHost.Type("que tal :)");
+		EngineHost.Type("2+2=4 :)");
 		EngineHost.PressButton("IconoManda");
 		EngineHost.Run(0.2f);
-		Assert.Equal("que tal :)", servidor.messages.Last()["msg"]);
-		Assert.Contains("que tal :)", EngineHost.labels);
+		Assert.Equal("2%2B2%3D4+%3A)", servidor.messages.Last()["msg"]);
+		Assert.Contains("2+2=4 :)", EngineHost.labels);
 
 		Escribe("Bea", "otra");
 		chat.GetComponent<AudioSource>().played.Clear();

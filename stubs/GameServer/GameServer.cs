@@ -53,7 +53,9 @@ public class GameServer : IDisposable
 			while (!string.IsNullOrEmpty(reader.ReadLine())) { }
 			if (request.Length < 2) return;
 			var url = new Uri(new Uri("http://localhost/"), request[1]);
-			byte[] body = Encoding.UTF8.GetBytes(Answer(url.AbsolutePath, Query(url.Query)));
+			// The chat keeps nicks and messages as the game sent them, escaped; it unescapes them where it shows them.
+			string[] escaped = url.AbsolutePath == "/apis/apichat.php" ? new[] { "nombre", "mensaje" } : new string[0];
+			byte[] body = Encoding.UTF8.GetBytes(Answer(url.AbsolutePath, Query(url.Query, escaped)));
 			byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json; charset=utf-8\r\nContent-Length: "
 				+ body.Length + "\r\nConnection: close\r\n\r\n");
 			stream.Write(head, 0, head.Length);
@@ -61,13 +63,14 @@ public class GameServer : IDisposable
 		}
 	}
 
-	static Dictionary<string, string> Query(string query)
+	static Dictionary<string, string> Query(string query, string[] escaped)
 	{
 		var q = new Dictionary<string, string>();
 		foreach (string pair in query.TrimStart('?').Split('&', StringSplitOptions.RemoveEmptyEntries))
 		{
 			string[] kv = pair.Split('=', 2);
-			q[WebUtility.UrlDecode(kv[0])] = kv.Length > 1 ? WebUtility.UrlDecode(kv[1]) : "";
+			string key = WebUtility.UrlDecode(kv[0]);
+			q[key] = kv.Length < 2 ? "" : escaped.Contains(key) ? kv[1] : WebUtility.UrlDecode(kv[1]);
 		}
 		return q;
 	}
