@@ -43,8 +43,7 @@ public abstract class Escena
 		if (t == typeof(string)) return "";
 		if (t == typeof(GameObject)) return new GameObject(nombre);
 		if (t == typeof(Transform)) return new GameObject(nombre).transform;
-		if (typeof(Component).IsAssignableFrom(t))
-			return typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(t).Invoke(new GameObject(nombre), null);
+		if (typeof(Component).IsAssignableFrom(t)) return Objeto(nombre, t).GetComponent(t.Name);
 		if (t == typeof(AudioClip)) return new AudioClip(nombre);
 		if (t == typeof(Texture2D)) return new Texture2D(1, 1) { name = nombre };
 		if (t == typeof(Texture) || t == typeof(Material) || t == typeof(Mesh) || t == typeof(GUISkin))
