@@ -702,11 +702,11 @@ public class Interface : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Loading is only activated after the one-second wait in CargaYa, so this check blocks presses
-	/// made from then on.
+	/// Loading is only activated after the one-second wait in CargaYa; Corriendo, set at once,
+	/// blocks presses made during the wait.
 	/// </summary>
 	public void LoadNivel(string nivel) {
-		if (Loading.activeSelf)
+		if (Loading.activeSelf || Corriendo>0)
 			return;
 		GetComponent<AudioSource>().PlayOneShot(Beep);
 		StartCoroutine(CargaYa(nivel));

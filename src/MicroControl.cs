@@ -24,9 +24,9 @@ public class MicroControl : MonoBehaviour
             GameObject.Find("MusicaFondo").GetComponent<AudioSource>().mute = true;
             GameObject.Find("Interface").GetComponent<AudioSource>().mute = true;
             Tiempo = Time.time;
-            // Loops a 4-second buffer from the named device at the output sample rate, played back
-            // live through aud.
-            aud.clip = Microphone.Start("Built-in Microphone", true, 4, AudioSettings.outputSampleRate);
+            // Loops a 4-second buffer from the default device (null) at the output sample rate,
+            // played back live through aud.
+            aud.clip = Microphone.Start(null, true, 4, AudioSettings.outputSampleRate);
             aud.Play();
             Grabando = true;
             GameObject.Find("unitychan").GetComponent("FaceUpdate").SendMessage("Escucha");
@@ -77,7 +77,7 @@ public class MicroControl : MonoBehaviour
         float t = Time.time - Tiempo;
         // Tiempo > 0 marks an active cycle; the talking pose starts once, 3 seconds in, and
         // bHablando stops it repeating.
-        if (Microphone.IsRecording("Built-in Microphone") && ((t > 3) && Tiempo > 0)&&!bHablando)
+        if (Microphone.IsRecording(null) && ((t > 3) && Tiempo > 0)&&!bHablando)
         { Hablando();
             bHablando = true;
         }
@@ -91,7 +91,7 @@ public class MicroControl : MonoBehaviour
           if (t > 5)
          {
                 aud.Stop();
-                Microphone.End("Built-in Microphone");
+                Microphone.End(null);
                 Grabando = false;
                 Tiempo = 0;
                 bHablando = false;

@@ -86,7 +86,7 @@ public class bixoprincipal : MonoBehaviour
 	class MiAdn
 	{
 		/// <summary>
-		/// Default looks; AsignaClases and then LeeAdn overwrite every field before use.
+		/// Default looks; AsignaClases, and then LeeAdn where DNA is stored, overwrite them before use.
 		/// </summary>
 		public Color ColorOjo=new Color(0,0,1);
 		public Color ColorPiel=new Color(0.5f,0.5f,1.0f);
@@ -196,8 +196,9 @@ public class bixoprincipal : MonoBehaviour
 	{
 		string s=PlayerPrefs.GetString("ColorOjo");
 		Debug.Log(s+" ojo...  ");
-		// These values replace the random ones from AsignaClases; a missing int key reads as 0,
-		// and TamOjo comes from the key "TamOjos".
+		// Stored values replace the random ones from AsignaClases, which stay when no DNA is
+		// stored; a missing int key reads as 0, and TamOjo comes from the key "TamOjos".
+		if (!PlayerPrefs.HasKey("ColorOjo")) return;
 		ADN[Bixoactual].ColorOjo=ParseColor(PlayerPrefs.GetString("ColorOjo"));
 		ADN[Bixoactual].ColorPiel=ParseColor(PlayerPrefs.GetString("ColorPiel"));
 		ADN[Bixoactual].SepOjos=PlayerPrefs.GetInt("SepOjos");
@@ -262,7 +263,7 @@ public class bixoprincipal : MonoBehaviour
 		if (SuciedadF<0) SuciedadF=0;		
 		if (ComidaF<0) ComidaF=0;			
 		if (EstadoFlo<0) EstadoFlo=0;
-		Comida=(int)ComidaF;Suenio=(int)SuenioF;Suciedad=(int)SuciedadF;
+		Comida=(int)ComidaF;Suenio=(int)SuenioF;Suciedad=(int)SuciedadF;Estado=(int)EstadoFlo;
 		// A button is refreshed only when its value is a multiple of 10, 0 included, which limits
 		// the messages sent.
 		if (Comida%10==0)
@@ -425,6 +426,12 @@ public class bixoprincipal : MonoBehaviour
 				EstadoFlo=10f;
 				ComidaF=20f;
 				SuenioF=10f;
+			}
+			// The stats are stored with the drop, so the first Update's reload keeps it.
+			if (DiasVida-DiasVidaUltimoEntrada>=1)
+			{
+				Estado=(int)EstadoFlo;Comida=(int)ComidaF;Suenio=(int)SuenioF;Suciedad=(int)SuciedadF;
+				PlayerPrefs.SetInt("Estado",Estado);PlayerPrefs.SetInt("Suenio",Suenio);PlayerPrefs.SetInt("Suciedad",Suciedad);PlayerPrefs.SetInt("Comida",Comida);
 			}
 		}
 		// Stores today's day count, so the next launch measures the gap from now.
@@ -658,7 +665,7 @@ public class bixoprincipal : MonoBehaviour
 			var start= s.IndexOf("(");
 			// The substring starts after "(" and its length comes from the ")" index; the parts
 			// are split on commas.
-			var final = s.IndexOf(")") - start - 2;
+			var final = s.IndexOf(")") - start - 1;
 			if(final <1) final=0;
 			var resultado = s.Substring(start+1, final);
 			var valores=resultado.Split (","[0]);

@@ -22,8 +22,8 @@ public class controlboton : MonoBehaviour
 
     public void SetInfo(int info)
     {
-        if (InfoVal > 100) InfoVal = 100;
-        if (InfoVal < 0) InfoVal = 0;
+        if (info > 100) info = 100;
+        if (info < 0) info = 0;
 
         if ((info==30) && (info>InfoVal))
         {

@@ -169,6 +169,8 @@ public class cuerpochat : MonoBehaviour
     }
     private IEnumerator CargaP()
     {
+        // A load that has moved the cursor meanwhile already holds what this one brings.
+        string desde = UltimoMsgID;
         string URL  = "http://chat-server.example/apis/apichat.php?accion=recuperamsg&fecha=" + UltimaFecha + "&ultid="+UltimoMsgID+ "&destino=" + Destino;
         if (Destino == string.Empty)
              URL = "http://chat-server.example/apis/apichat.php?accion=recuperamsg&fecha=" + UltimaFecha + "&ultid="+UltimoMsgID;
@@ -180,13 +182,16 @@ public class cuerpochat : MonoBehaviour
         JSONObject j = new JSONObject(tx, -2, false, false);
         int cuan = j.Count;
         Debug.Log("Resultado de la consulta web: "+miweb.text +", ultimo id: "+UltimoMsgID+", cuantos: "+cuan.ToString());
-        if (cuan > 0)
+        if (cuan > 0 && desde == UltimoMsgID)
         {
             GetComponent<AudioSource>().PlayOneShot(BeepRx);
             for (int n = 0; n < cuan; n++)
             {
                 objeto.Add(j[n]);
             }
+            // OnGUI moves the cursor too, but not while the chat is hidden.
+            UltimaFecha = j[cuan - 1]["fecha"].str;
+            UltimoMsgID = j[cuan - 1]["ID"].str;
             Debug.Log("Pendientes cargados_"+cuan.ToString());
             contalin = objeto.Count;
             ajustandopos = true;
@@ -526,15 +531,15 @@ public class cuerpochat : MonoBehaviour
                 {
                     if (objeto[n]["idtel"].str != SystemInfo.deviceUniqueIdentifier)
                     {
-                        Solicitante = objeto[n]["nombre"].str;
-                        NickPrivado.text = Solicitante;
+                        Solicitante = objeto[n]["idtel"].str;
+                        NickPrivado.text = objeto[n]["nombre"].str;
                         PanelPrivado.SetActive(true);
                         Oculta = true;
                     }
                 }
                
 
-                if (((Destino == string.Empty) &&  (objeto[n]["destino"].str == string.Empty)) || ((Destino !=string.Empty)&&(Destino==objeto[n]["destino"].str))||((Destino ==objeto[n]["destino"].str)&&(objeto[n]["idtel"].str==SystemInfo.deviceUniqueIdentifier)))
+                if (((Destino == string.Empty) &&  (objeto[n]["destino"].str == string.Empty)) || ((Destino !=string.Empty)&&(Destino==objeto[n]["destino"].str))||((objeto[n]["destino"].str==SystemInfo.deviceUniqueIdentifier)&&(objeto[n]["idtel"].str==Destino)))
                 {
 
 

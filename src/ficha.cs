@@ -15,7 +15,7 @@ public class ficha : MonoBehaviour {
 	bool Girado;
 	Vector3 Posini;
 	bool Girando;
-	bool Bloqueada;
+	public bool Bloqueada;
 	bool Final;
 	float VelEscape;
 	Vector3 DestinoFinal;

@@ -310,6 +310,9 @@ public class gamemanager : MonoBehaviour {
 			else
 			{
 				
+				// The tile already picked this turn, or one already paired, is not picked again.
+				if ((Cuenta == 1 && hitInfo.transform.gameObject == Ficha1) || hitInfo.transform.GetComponent<ficha>().Bloqueada)
+					return;
 				// Cuenta counts hits in the current turn; only the first two send Gira.
 				if (Cuenta<2)
 					hitInfo.transform.gameObject.SendMessage("Gira");

@@ -76,17 +76,24 @@ public class ChatTest : Escena
 		Assert.True(chat.PanelPrivado.activeSelf);
 		Assert.Equal("Bea", chat.NickPrivado.text);
 		Assert.DoesNotContain("privado", EngineHost.labels);
+		// Hidden behind the panel, the chat goes on loading: what comes meanwhile is added once.
+		Escribe("Carla", "en publico");
+		EngineHost.Run(16f);
 
 		chat.AceptaPrivado();
-		Escribe("Ana", "solo para Bea", "Bea");
-		Escribe("Carla", "en publico");
+		EngineHost.Type("solo para Bea");
+		EngineHost.PressButton("IconoManda");
+		Escribe("Bea", "respuesta", SystemInfo.deviceUniqueIdentifier);
 		EngineHost.Run(8f);
 		Assert.False(chat.PanelPrivado.activeSelf);
+		Assert.Equal("device-Bea", servidor.messages.Single(m => m["msg"] == "solo+para+Bea")["destino"]);
 		Assert.Contains("solo para Bea", EngineHost.labels);
+		Assert.Contains("respuesta", EngineHost.labels);
 		Assert.DoesNotContain("en publico", EngineHost.labels);
 
 		chat.NoAceptaPrivado();
 		EngineHost.Frame();
 		Assert.DoesNotContain("solo para Bea", EngineHost.labels);
+		Assert.Single(EngineHost.labels, "en publico");
 	}
 }

@@ -22,7 +22,9 @@ public class CriaturaTest : Escena
 		PlayerPrefs.SetInt("Piel", 4);
 		PlayerPrefs.SetInt("SepOjos", 50);
 		PlayerPrefs.SetInt("TamOjos", 95);
+		PlayerPrefs.SetString("ColorOjo", "RGBA(0.1, 0.2, 0.3, 1)");
 		PlayerPrefs.SetInt("Nacimiento", (int)DateTimeOffset.UtcNow.AddDays(-3.5).ToUnixTimeSeconds());
+		PlayerPrefs.SetInt("DiasVida", 3);
 	}
 
 	void Nace()
@@ -74,6 +76,18 @@ public class CriaturaTest : Escena
 		Assert.Equal(SystemInfo.deviceUniqueIdentifier, jugador["cliente"]);
 		Assert.Equal("RGBA(0.200, 0.400, 0.600, 1.000)", jugador["colorpiel"]);
 		Assert.Equal(new[] { "100", "100", "110" }, new[] { jugador["estado"], jugador["suciedad"], jugador["aspecto"] });
+	}
+
+	[Fact]
+	public void SinAdnGuardadoLaTomaAlAzar_YTrasDosDiasFueraBajanLosEstados()
+	{
+		PlayerPrefs.DeleteAll();
+		PlayerPrefs.SetInt("Nacimiento", (int)DateTimeOffset.UtcNow.AddDays(-3.5).ToUnixTimeSeconds());
+		PlayerPrefs.SetInt("DiasVida", 1);
+		Nace();
+		Assert.InRange(bixo.transform.localScale.x, 17f, 23f);
+		Assert.Equal(new[] { "50%", "20%", "20%", "30%" }, new[] { "BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo" }.Select(Boton));
+		Assert.Equal(20, PlayerPrefs.GetInt("Comida"));
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ public class MimicaYComprasTest : Escena
 	[Fact]
 	public void Mimica_GrabaCallaLaMusica_RepiteConVozAguda_YA5sLoRestaura()
 	{
-		Microphone.devices = new[] { "Built-in Microphone" };
+		Microphone.devices = new[] { "USB Microphone" };
 		AudioSource musica = Objeto("MusicaFondo", typeof(AudioSource)).GetComponent<AudioSource>();
 		AudioSource sala = Objeto("Interface", typeof(AudioSource)).GetComponent<AudioSource>();
 		GameObject chan = Objeto("unitychan", typeof(Animator), typeof(FaceUpdate));
@@ -21,7 +21,7 @@ public class MimicaYComprasTest : Escena
 		micro.Graba();
 		Assert.True(micro.GrabandoImg.activeSelf);
 		Assert.True(musica.mute && sala.mute);
-		Assert.True(Microphone.IsRecording("Built-in Microphone"));
+		Assert.True(Microphone.IsRecording(null));
 		Assert.True(voz.isPlaying);
 		Assert.Equal(0.05f, voz.volume);
 		Assert.Equal("Escucha", chan.GetComponent<Animator>().state);
@@ -34,7 +34,7 @@ public class MimicaYComprasTest : Escena
 		Assert.Equal(new[] { "a", "o", "default" }, chan.GetComponent<Animator>().states.Skip(1).Take(3));
 		EngineHost.Run(1.5f);
 		Assert.False(voz.isPlaying);
-		Assert.False(Microphone.IsRecording("Built-in Microphone"));
+		Assert.False(Microphone.IsRecording(null));
 		Assert.True(musica.mute);
 		Assert.False(sala.mute);
 		Assert.Equal("default", chan.GetComponent<Animator>().state);

@@ -50,6 +50,17 @@ public class ParejasTest : Escena
 	}
 
 	[Fact]
+	public void UnaParejaYaHecha_OLaMismaFichaDosVeces_NoCuentan()
+	{
+		Program.Juega(parejas[0]);
+		Program.Juega(parejas[0]);
+		Program.Juega(parejas[1][0], parejas[1][0]);
+		Assert.Equal("1 - 10", Marcador());
+		Program.Juega(parejas[1][1]);
+		Assert.Equal("2 - 20", Marcador());
+	}
+
+	[Fact]
 	public void Escape_MuestraElMarcadorYOtroEscapeSale()
 	{
 		EngineHost.Press(KeyCode.Escape);

@@ -105,9 +105,10 @@ public class GameServer : IDisposable
 			}
 			if (action == "/apis/apichat.php?recuperamsg")
 			{
-				// Only messages newer than ultid, and only those for destino when it is given.
+				// Only messages newer than ultid, and only those to or from destino when it is given.
 				int.TryParse(Get(q, "ultid"), out int ultid);
-				return Json(messages.Where(m => int.Parse(m["ID"]) > ultid && (!q.ContainsKey("destino") || m["destino"] == q["destino"])));
+				return Json(messages.Where(m => int.Parse(m["ID"]) > ultid
+					&& (!q.ContainsKey("destino") || m["destino"] == q["destino"] || m["idtel"] == q["destino"])));
 			}
 			if (action == "/apis/criatura.php?grabajugador")
 			{

@@ -42,10 +42,10 @@ namespace UnityEngine
 		internal static readonly HashSet<string> recording = new HashSet<string>();
 		public static string[] devices { get; set; } = new string[0];
 
-		// Null for a device that is not there, as in the engine.
+		// A null name is the default device, the first; null for a device that is not there, as in the engine.
 		public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency)
 		{
-			if (Array.IndexOf(devices, deviceName) < 0) return null;
+			if (deviceName == null ? devices.Length == 0 : Array.IndexOf(devices, deviceName) < 0) return null;
 			recording.Add(deviceName);
 			return new AudioClip(deviceName);
 		}
