@@ -10,12 +10,15 @@ public class CriaturaTest : Escena
 	bixoprincipal bixo;
 	AudioSource sonido;
 	readonly Vector3 centro = new Vector3(400, 240, 0);
+	static readonly string[] botones = { "BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo" };
+	// Three and a half days ago.
+	readonly int nacimiento = (int)DateTimeOffset.UtcNow.AddDays(-3.5).ToUnixTimeSeconds();
 
 	public CriaturaTest()
 	{
 		Objeto("Main Camera", typeof(Camera)).transform.position = new Vector3(0, 0, -30);
 		Objeto("Particulas", typeof(ParticleSystem));
-		Botones("BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo");
+		Botones(botones);
 		PlayerPrefs.SetString("ColorPiel", "RGBA(0.200, 0.400, 0.600, 1.000)");
 		PlayerPrefs.SetInt("Aspecto", 110);
 		PlayerPrefs.SetInt("Forma", 2);
@@ -23,7 +26,7 @@ public class CriaturaTest : Escena
 		PlayerPrefs.SetInt("SepOjos", 50);
 		PlayerPrefs.SetInt("TamOjos", 95);
 		PlayerPrefs.SetString("ColorOjo", "RGBA(0.1, 0.2, 0.3, 1)");
-		PlayerPrefs.SetInt("Nacimiento", (int)DateTimeOffset.UtcNow.AddDays(-3.5).ToUnixTimeSeconds());
+		PlayerPrefs.SetInt("Nacimiento", nacimiento);
 		PlayerPrefs.SetInt("DiasVida", 3);
 	}
 
@@ -47,7 +50,7 @@ public class CriaturaTest : Escena
 		Assert.Equal(0.4f, bixo.Meshgato.material.color.g, 3);
 		Assert.Equal(22f, bixo.transform.localScale.x, 3);
 		Assert.Equal("3", bixo.DiasVidaInfo.text);
-		Assert.Equal(new[] { "60%", "63%", "62%", "61%" }, new[] { "BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo" }.Select(Boton));
+		Assert.Equal(new[] { "60%", "63%", "62%", "61%" }, botones.Select(Boton));
 
 		bixo.anim.SetBool("Panza", true);
 		EngineHost.MouseDown(centro);
@@ -69,7 +72,7 @@ public class CriaturaTest : Escena
 		bixo.RecibeMedicina();
 		Assert.Equal(0, PlayerPrefs.GetInt("Enfermo"));
 		bixo.RecibeMagia();
-		Assert.Equal(new[] { "100%", "100%", "100%", "100%" }, new[] { "BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo" }.Select(Boton));
+		Assert.Equal(new[] { "100%", "100%", "100%", "100%" }, botones.Select(Boton));
 
 		bixo.GrabaEnNube();
 		var jugador = servidor.players.Single();
@@ -82,11 +85,11 @@ public class CriaturaTest : Escena
 	public void SinAdnGuardadoLaTomaAlAzar_YTrasDosDiasFueraBajanLosEstados()
 	{
 		PlayerPrefs.DeleteAll();
-		PlayerPrefs.SetInt("Nacimiento", (int)DateTimeOffset.UtcNow.AddDays(-3.5).ToUnixTimeSeconds());
+		PlayerPrefs.SetInt("Nacimiento", nacimiento);
 		PlayerPrefs.SetInt("DiasVida", 1);
 		Nace();
 		Assert.InRange(bixo.transform.localScale.x, 17f, 23f);
-		Assert.Equal(new[] { "50%", "20%", "20%", "30%" }, new[] { "BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo" }.Select(Boton));
+		Assert.Equal(new[] { "50%", "20%", "20%", "30%" }, botones.Select(Boton));
 		Assert.Equal(20, PlayerPrefs.GetInt("Comida"));
 	}
 
