@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ficha : MonoBehaviour {
  
-	 //nos dara el sentido en el que se estar√° moviendo el objeto en el eje X
+	 //nos dara el sentido en el que se estará moviendo el objeto en el eje X
 	private bool sentido = false;
 	
 	//Almacenamos la rotacion que tenia justo al empezar
@@ -100,7 +100,7 @@ public class ficha : MonoBehaviour {
 			}
 		}
 		
-          //colocamos la animaci√≥n giro de sensacion de vida
+          //colocamos la animación giro de sensacion de vida
 		if (Girando == false)
 		{
 			Quaternion v = transform.localRotation;

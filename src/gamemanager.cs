@@ -31,7 +31,7 @@ public class gamemanager : MonoBehaviour {
 	private float scrfactor= 1f;
 	private bool Saliendo;
 	
-    //funcion para resolver el problema si se genera el mismo numero de veces dos n√∫meros del array
+    //funcion para resolver el problema si se genera el mismo numero de veces dos números del array
 	private void Shuffle(Material[] deck)
     {
         for (int i = 0; i < deck.Length; i++) // go through the whole deck
@@ -140,10 +140,10 @@ public class gamemanager : MonoBehaviour {
 	/// </summary>
 	public void Salir()
 	{
-        //Variable para saber que est√° saliendo al menu
+        //Variable para saber que está saliendo al menu
 		Saliendo=true;
         
-        //Aumentamos el Tiempo de Animaci√≥n (Animacion del Gato en movimiento y luz)
+        //Aumentamos el Tiempo de Animación (Animacion del Gato en movimiento y luz)
 		TAnim=5;
         
         //funcion para desaparecer las fichas y mostrar el fondo en 3d
@@ -223,7 +223,7 @@ public class gamemanager : MonoBehaviour {
         //Funcion para capturar los click encima de cada Ficha
 	void Update () {
 		
-		//si el juego termina o lo abandonas se colocar√° en negro el juego poco a poco
+		//si el juego termina o lo abandonas se colocará en negro el juego poco a poco
 		if (Aciertos == 10 || Saliendo)
 		{
 			
