@@ -167,8 +167,6 @@ public class bixoprincipal : MonoBehaviour
 			return;
 		TActuando=2;
 		LimpiaPosturas();
-		Vector3 ele=transform.localScale;
-		ele.y=24.5f;
 		// The integer Range excludes its upper bound, so tt is 0 to 6; case 6 sets the Trepa flag
 		// instead of crossfading.
 		int tt= UnityEngine.Random.Range(0,7);
@@ -449,7 +447,7 @@ public class bixoprincipal : MonoBehaviour
 		Meshgato.material.color=ADN[c].ColorPiel;
 		// Aspecto is a percentage of the current width; for example, width 20 with Aspecto 110
 		// becomes 22. EscalaAct then takes the result, so each call scales from the last one.
-		float aspe=((float)ADN[c].Aspecto/100.0f)*transform.localScale.x;
+		float aspe=(ADN[c].Aspecto/100.0f)*transform.localScale.x;
 		transform.localScale=new Vector3(aspe,transform.localScale.y,transform.localScale.z);
 		EscalaAct=transform.localScale;
 	}
@@ -661,13 +659,12 @@ public class bixoprincipal : MonoBehaviour
 
 	Color ParseColor(string col)
 	{
-			var s=col;
-			var start= s.IndexOf("(");
+			var start= col.IndexOf("(");
 			// The substring starts after "(" and its length comes from the ")" index; the parts
 			// are split on commas.
-			var final = s.IndexOf(")") - start - 1;
+			var final = col.IndexOf(")") - start - 1;
 			if(final <1) final=0;
-			var resultado = s.Substring(start+1, final);
+			var resultado = col.Substring(start+1, final);
 			var valores=resultado.Split (","[0]);
 
 			var r=1.0f;

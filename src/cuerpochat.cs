@@ -212,9 +212,7 @@ public class cuerpochat : MonoBehaviour
             case JSONObject.Type.OBJECT:
                 for (int i = 0; i < obj.list.Count; i++)
                 {
-                    string key = (string)obj.keys[i];
-                    JSONObject val = (JSONObject)obj.list[i];
-                    accessData(val);
+                    accessData(obj.list[i]);
                 }
                 break;
             case JSONObject.Type.ARRAY:
@@ -450,10 +448,9 @@ public class cuerpochat : MonoBehaviour
 		if (Oculta) return;
 
         float h = (Screen.height *0.85f);
-        float scrfactor2 = h / 480;
         float FactorUnd = 1;
        
-        scrfactor = scrfactor2;
+        scrfactor = h / 480;
         float desplaza = 0;
 
         GUI.skin = SkinPrin;
@@ -477,8 +474,7 @@ public class cuerpochat : MonoBehaviour
         float otro_tam = 400 * scrfactor;
 
        
-        int num_items = imagenes.Length;
-        num_items = contalin;
+        int num_items = contalin;
         if (num_items == 0) return;
 
 
@@ -616,7 +612,7 @@ public class cuerpochat : MonoBehaviour
         scrollPositionNicks = GUI.BeginScrollView(new Rect(0,64 * scrfactor, v2w, otro_tam-80*scrfactor), scrollPositionNicks, new Rect(0, 0*scrfactor, v2w , num_items2 * 19 * scrfactor));
         GUI.skin.label.fontSize = (int)(13 * FactorUnd * scrfactor);
         desplaza = 0;
-        GUI.skin.button.fontSize = (int)((13) * FactorUnd * scrfactor);
+        GUI.skin.button.fontSize = (int)(13 * FactorUnd * scrfactor);
         for (int n = 0; n < num_items2; n++)
         {
             

@@ -76,21 +76,21 @@ public class ficha : MonoBehaviour {
 	{
 		if (Final==true)
 		{
-			transform.position = Vector3.Lerp(transform.position,DestinoFinal,(VelEscape)*Time.deltaTime);
+			transform.position = Vector3.Lerp(transform.position,DestinoFinal,VelEscape*Time.deltaTime);
 			transform.Rotate(0,0,50*Time.deltaTime);
 			return;
 		}
 		
 		if (Girado == true)
 		{
-            transform.position = Vector3.Lerp(transform.position, Posini, (10) * Time.deltaTime);
-            transform.localRotation = Quaternion.Lerp(transform.localRotation, Posgiro, (0.1f) * Time.deltaTime);
+            transform.position = Vector3.Lerp(transform.position, Posini, 10 * Time.deltaTime);
+            transform.localRotation = Quaternion.Lerp(transform.localRotation, Posgiro, 0.1f * Time.deltaTime);
 		}
 		else
 		{
 			if (Girando==true)
 			{
-				transform.localRotation = Quaternion.Lerp(transform.localRotation, inic, (8f) * Time.deltaTime);
+				transform.localRotation = Quaternion.Lerp(transform.localRotation, inic, 8f * Time.deltaTime);
 				// Girando clears only once the rotation is back at inic; until then the idle
 				// rocking stays off.
 				if (transform.localRotation==inic)

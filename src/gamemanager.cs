@@ -97,7 +97,7 @@ public class gamemanager : MonoBehaviour {
 		}
 		// Layout is drawn for a 320-pixel reference width scaled to 75% of the screen, e.g. 640 px
 		// wide gives 480 / 320 = 1.5.
-		float g =(float)Screen.width*0.75f;
+		float g =Screen.width*0.75f;
 		scrfactor = g/320;		
 		TAnim=1.5f;
 		PuntosPartida=0;
@@ -155,7 +155,7 @@ public class gamemanager : MonoBehaviour {
 	void OnGUI() {
 
         //escala los botones para todas las versiones de android
-        Marcador.label.fontSize = (int)((35 * scrfactor));
+        Marcador.label.fontSize = (int)(35 * scrfactor);
         Marcador.label.normal.textColor = new Color(0, 0, 0);
         GUI.skin = Marcador;
 
@@ -163,12 +163,12 @@ public class gamemanager : MonoBehaviour {
         // by 2 then yellow, for a shadow.
         if (Aciertos == 10 || Saliendo)
         {
-            GUI.skin.label.fontSize = (int)((80 * scrfactor));
+            GUI.skin.label.fontSize = (int)(80 * scrfactor);
             GUI.skin.label.normal.textColor = new Color(0, 0, 0);
             GUI.Label(new Rect(2 * scrfactor, 2 * scrfactor + Screen.height / 4, Screen.width, 80 * scrfactor), "Score " + PuntosPartida);
             GUI.skin.label.normal.textColor = new Color(1, 1, 0);
             GUI.Label(new Rect(2 * scrfactor, Screen.height / 4, Screen.width, 60 * scrfactor), "Score " + PuntosPartida);
-            GUI.skin.button.fontSize = (int)((35 * scrfactor));
+            GUI.skin.button.fontSize = (int)(35 * scrfactor);
             if (GUI.Button(new Rect(Screen.width / 4, 90 * scrfactor + (Screen.height / 3), Screen.width / 2, 50 * scrfactor), "Play"))
             {
                 StartCoroutine(Recarga());
@@ -228,7 +228,7 @@ public class gamemanager : MonoBehaviour {
 		{
 			
 			Fundido.GetComponent<GUITexture>().color = Color.Lerp(Fundido.GetComponent<GUITexture>().color,ColorFunde,1.2f*Time.deltaTime);
-			Gato.transform.position = Vector3.Lerp(Gato.transform.position,new Vector3(0,0,-4.7f),(3)*Time.deltaTime);			
+			Gato.transform.position = Vector3.Lerp(Gato.transform.position,new Vector3(0,0,-4.7f),3*Time.deltaTime);			
 		}
 		
         //Sirve para colocar las animaciones del gato
