@@ -383,9 +383,9 @@ public class bixoprincipal : MonoBehaviour
    		double timestamp = (System.DateTime.UtcNow - epochStart).TotalSeconds;
 		// PlayerPrefs returns 0 for a missing "Nacimiento", which gives a huge age that the range
 		// check below resets.
-		int AhoraNacimiento = PlayerPrefs.GetInt("Nacimiento");
+		int Nacimiento = PlayerPrefs.GetInt("Nacimiento");
 		// Whole days since birth; for example, 3.5 days of seconds floors to 3.
-		DiasVida= Mathf.FloorToInt((float)(timestamp-AhoraNacimiento)/(24*60*60) );
+		DiasVida= Mathf.FloorToInt((float)(timestamp-Nacimiento)/(24*60*60) );
 		if(DiasVida<0 || DiasVida>1000)
 		{
 			DiasVida=0;

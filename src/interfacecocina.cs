@@ -110,9 +110,9 @@ public Text Loading;
 		// counter.
 		if (AjustaMonedas(100)>=0)
 		{
-			int th = PlayerPrefs.GetInt("Leche");
-			th++;
-			PlayerPrefs.SetInt("Leche",th);
+			int cantidad = PlayerPrefs.GetInt("Leche");
+			cantidad++;
+			PlayerPrefs.SetInt("Leche",cantidad);
 			PlayerPrefs.Save();
 		}
 		else
@@ -126,9 +126,9 @@ public Text Loading;
 	{
 		if (AjustaMonedas(250)>=0)
 		{
-			int th = PlayerPrefs.GetInt("Galletas");
-			th++;
-			PlayerPrefs.SetInt("Galletas",th);
+			int cantidad = PlayerPrefs.GetInt("Galletas");
+			cantidad++;
+			PlayerPrefs.SetInt("Galletas",cantidad);
 			PlayerPrefs.Save();
 		}
 		else
@@ -142,9 +142,9 @@ public Text Loading;
 	{
 		if (AjustaMonedas(300)>=0)
 		{
-			int th = PlayerPrefs.GetInt("Crema");
-			th++;
-			PlayerPrefs.SetInt("Crema",th);
+			int cantidad = PlayerPrefs.GetInt("Crema");
+			cantidad++;
+			PlayerPrefs.SetInt("Crema",cantidad);
 			PlayerPrefs.Save();
 		}
 		else
@@ -158,9 +158,9 @@ public Text Loading;
 	{
 		if (AjustaMonedas(300)>=0)
 		{
-			int th = PlayerPrefs.GetInt("Donuts");
-			th++;
-			PlayerPrefs.SetInt("Donuts",th);
+			int cantidad = PlayerPrefs.GetInt("Donuts");
+			cantidad++;
+			PlayerPrefs.SetInt("Donuts",cantidad);
 			PlayerPrefs.Save();
 		}
 		else
@@ -174,9 +174,9 @@ public Text Loading;
 	{
 		if (AjustaMonedas(350)>=0)
 		{
-			int th = PlayerPrefs.GetInt("Cake");
-			th++;
-			PlayerPrefs.SetInt("Cake",th);
+			int cantidad = PlayerPrefs.GetInt("Cake");
+			cantidad++;
+			PlayerPrefs.SetInt("Cake",cantidad);
 			PlayerPrefs.Save();
 		}
 		else
@@ -189,9 +189,9 @@ public Text Loading;
 	{
 		if (AjustaMonedas(500)>=0)
 		{
-			int th = PlayerPrefs.GetInt("Burguer");
-			th++;
-			PlayerPrefs.SetInt("Burguer",th);
+			int cantidad = PlayerPrefs.GetInt("Burguer");
+			cantidad++;
+			PlayerPrefs.SetInt("Burguer",cantidad);
 			PlayerPrefs.Save();
 		}
 		else
@@ -205,9 +205,9 @@ public Text Loading;
 	{
 		if (AjustaMonedas(450)>=0)
 		{
-			int th = PlayerPrefs.GetInt("Sandwich");
-			th++;
-			PlayerPrefs.SetInt("Sandwich",th);
+			int cantidad = PlayerPrefs.GetInt("Sandwich");
+			cantidad++;
+			PlayerPrefs.SetInt("Sandwich",cantidad);
 			PlayerPrefs.Save();
 		}
 		else
@@ -288,16 +288,16 @@ public Text Loading;
 		}
 		
 		// "Estado" stays within 0 to 100, e.g. 97 plus Cake's 8 stores 100.
-		int mon = PlayerPrefs.GetInt("Estado");
-		if (mon < 0)
+		int estado = PlayerPrefs.GetInt("Estado");
+		if (estado < 0)
 		{
-			mon = 0;
+			estado = 0;
 		}
-		mon+=res;
-		if (mon > 100)
-			mon = 100;
+		estado+=res;
+		if (estado > 100)
+			estado = 100;
 			
-		PlayerPrefs.SetInt("Estado",mon);
+		PlayerPrefs.SetInt("Estado",estado);
 
 		Comida+=com;
 		// Food is capped too: 95 plus Burguer's 50 gives 100.

@@ -99,10 +99,10 @@ public class objetoinfla : MonoBehaviour {
 		RaycastHit hit;
 		
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-		bool fuego;
+		bool tocado;
 		
-		fuego = Physics.Raycast(ray, out hit, 50f);
-		if (fuego){
+		tocado = Physics.Raycast(ray, out hit, 50f);
+		if (tocado){
 			string cual = hit.transform.gameObject.name;
 			print(cual);
 			// Every centered item runs this on release, so it acts only if it has stock and the
@@ -128,10 +128,10 @@ public class objetoinfla : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Subtracts ooo and saves immediately, so the reduced stock survives a quit during the flight.
+	/// Subtracts cantidad and saves immediately, so the reduced stock survives a quit during the flight.
 	/// </summary>
-	void Inventario (int ooo) {
-		Stock = Stock-ooo;
+	void Inventario (int cantidad) {
+		Stock = Stock-cantidad;
 		Info.text = Stock.ToString();
 		PlayerPrefs.SetInt(Nombre,Stock);
 		PlayerPrefs.Save();
