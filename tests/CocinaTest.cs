@@ -6,7 +6,6 @@ public class CocinaTest : Escena
 {
 	readonly interfacecocina cocina;
 	readonly Animator chica;
-	readonly Vector3 centro = new Vector3(400, 240, 0);
 
 	public CocinaTest()
 	{

@@ -9,7 +9,6 @@ public class CriaturaTest : Escena
 	readonly GameServer servidor = Servidores.Limpio();
 	bixoprincipal bixo;
 	AudioSource sonido;
-	readonly Vector3 centro = new Vector3(400, 240, 0);
 	static readonly string[] botones = { "BtnEstado", "BtnComida", "BtnBanyo", "BtnSuenyo" };
 	// Three and a half days ago.
 	readonly int nacimiento = (int)DateTimeOffset.UtcNow.AddDays(-3.5).ToUnixTimeSeconds();

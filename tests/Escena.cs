@@ -8,6 +8,9 @@ using Xunit;
 // Every test starts from a clean engine and clean PlayerPrefs, with the game's statics as at launch.
 public abstract class Escena
 {
+	// The middle of the stand-in's 800 x 480 screen.
+	protected static readonly Vector3 centro = new Vector3(400, 240, 0);
+
 	protected Escena()
 	{
 		EngineHost.Reset();

@@ -10,7 +10,6 @@ public class SalaTest : Escena
 	Interface sala;
 	readonly Menu publi;
 	readonly Animator chan;
-	readonly Vector3 centro = new Vector3(400, 240, 0);
 
 	public SalaTest()
 	{
